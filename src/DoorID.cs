@@ -1,0 +1,10 @@
+/// <summary>
+/// Doors are listed clockwise, starting from the top.
+/// </summary>
+public enum DoorID
+{
+  DoorTop,
+  DoorRight,
+  DoorBottom,
+  DoorLeft,
+}

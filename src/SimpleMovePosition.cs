@@ -44,7 +44,6 @@ public class SimpleMovePosition : MonoBehaviour
       return;
     }
 
-    _elapsedTime += Time.deltaTime;
     // Only exactly one, right or up moves the object. Any other axis value leaves it still. The
     // single-axis modes keep the other coordinate unchanged.
     if (AnimationAxis == Vector2.one)

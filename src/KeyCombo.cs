@@ -35,7 +35,7 @@ using UnityEngine;
 
         public void AddButton(int value)
         {
-            if (Counter <= 8)
+            if (Counter < 8)
             {
                 _isCodeMode = true;
 

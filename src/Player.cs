@@ -116,7 +116,7 @@ public class Player : MonoBehaviour
             else
             {
                 Debug.LogFormat("Cannot go to door yet");
-                FSGSingleton<UIManager>.Instance.HUDUI.SetInstruction(CurrentPlayerId, "Get more ruins first");
+                FSGSingleton<UIManager>.Instance.HUDUI.SetInstruction(CurrentPlayerId, hasAcquiredAllRuins ? "This vault is busy" : "Get more ruins first");
             }
         }
     }
@@ -260,6 +260,7 @@ public class Player : MonoBehaviour
             // With eight entries, success comes on the eighth correct input.
             if (_answerIndex > PickupItems.Count - 1)
             {
+                HookedDoor.IsBusy = false;
                 // Destroy is deferred to the end of the frame, so the HUD calls below still run.
                 Destroy(gameObject);
                 FSGSingleton<UIManager>.Instance.HUDUI.ShowSequence(CurrentPlayerId, PickupItems, false);

@@ -14,7 +14,7 @@ public class SimpleRotate : MonoBehaviour
   public AnimType AnimationType;
   public float TimeToAnimate;
 
-  private bool _direction;
+  private bool _direction = true;
 
   private float _elapsedTimeWaiting;
   private float _elapsedTimeAnimating;

@@ -124,7 +124,7 @@ public class ComponentTests
     }
 
     [Fact]
-    public void SimpleRotate_WaitsDelayOnce_KeepsXAndZ_PingPongReachesMaxYAngle()
+    public void SimpleRotate_WaitsDelayOnce_KeepsXAndZ_PingPongTurnsFromMinYAngle()
     {
         var delayed = Place<SimpleRotate>(Vector3.zero, Quaternion.Euler(10, 80, 20), r =>
         {
@@ -144,9 +144,11 @@ public class ComponentTests
             r.MaxYAngle = 90;
             r.TimeToAnimate = 1;
         });
-        Arena.Frames(5, Quarter);
-        Assert.Equal(0, pingPong.transform.rotation.eulerAngles.y, 3);
+        Arena.Frames(1, Quarter);
+        Assert.Equal(22.5f, pingPong.transform.rotation.eulerAngles.y, 3);
         Arena.Frames(4, Quarter);
         Assert.Equal(90, pingPong.transform.rotation.eulerAngles.y, 3);
+        Arena.Frames(4, Quarter);
+        Assert.Equal(0, pingPong.transform.rotation.eulerAngles.y, 3);
     }
 }

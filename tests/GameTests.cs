@@ -111,17 +111,17 @@ public class GameTests
         Arena.Collect(players[1]);
         Arena.Hook(players[1], DoorID.DoorTop);
         Assert.Null(players[1].HookedDoor);
-        Assert.Equal("Get more ruins first", Arena.Hud(players[1]).Instruction.text);
+        Assert.Equal("This vault is busy", Arena.Hud(players[1]).Instruction.text);
     }
 
     [Fact]
-    public void TheFullCode_SendsThePlayerHome_OnEitherController()
+    public void TheFullCode_SendsThePlayerHomeAndFreesTheDoor_OnEitherController()
     {
         var players = Arena.Start(2);
         Arena.Collect(players[0]);
-        Arena.Hook(players[0], DoorID.DoorTop);
+        var doors = new[] { Arena.Hook(players[0], DoorID.DoorTop), null };
         Arena.Collect(players[1]);
-        Arena.Hook(players[1], DoorID.DoorBottom);
+        doors[1] = Arena.Hook(players[1], DoorID.DoorBottom);
 
         foreach (var player in players)
         {
@@ -138,6 +138,7 @@ public class GameTests
         }
 
         Assert.Empty(Object.FindObjectsOfType<Player>());
+        Assert.All(doors, door => Assert.False(door.IsBusy));
     }
 
     [Fact]

@@ -15,7 +15,7 @@ using UnityEngine;
         //Timer
         private float DefaultTimer = 5;
 
-        private float KeyCombiationTimer;
+        private float KeyCombinationTimer;
         private int Counter = 0;
 
         //bool
@@ -28,7 +28,7 @@ using UnityEngine;
         {
             _playerScript = GetComponent<Player>();
 
-            KeyCombiationTimer = DefaultTimer;
+            KeyCombinationTimer = DefaultTimer;
 
             Counter = 0;
         }
@@ -54,10 +54,10 @@ using UnityEngine;
             if (_isCodeMode)
             {
                 // The countdown runs only in code mode. The expiry check below runs every frame.
-                KeyCombiationTimer -= Time.deltaTime;
+                KeyCombinationTimer -= Time.deltaTime;
 
-                // Eight distinct matching keys count as success. That is four pickup ids plus 16
-                // to 19.
+                // Eight distinct matching keys count as success. That is four pickup ids plus the
+                // four arrows.
                 if (Counter == 8)
                 {
                     CorrectSequence();
@@ -65,7 +65,7 @@ using UnityEngine;
             }
 
             // Reset restores the timer, so this fires once per expired window.
-            if (KeyCombiationTimer <= 0)
+            if (KeyCombinationTimer <= 0)
             {
                 Reset();
             }
@@ -76,7 +76,7 @@ using UnityEngine;
         {
             Debug.Log("Reset");
             _isCodeMode = false;
-            KeyCombiationTimer = DefaultTimer;
+            KeyCombinationTimer = DefaultTimer;
             Counter = 0;
             Keys.Clear();
         }
@@ -95,7 +95,7 @@ using UnityEngine;
         {
             for (int i = 0; i < Keys.Count; i++)
             {
-                if (Keys[i] == (CompleteKeys[i]))
+                if (Keys[i] == CompleteKeys[i])
                 {
                     Debug.Log("Correct");
                 }
@@ -113,14 +113,13 @@ using UnityEngine;
             CompleteKeys.Clear();
             foreach (var pickupId in _playerScript.PickupItems)
             {
-                var id = (int) pickupId;
-                CompleteKeys.Add(id);
+                CompleteKeys.Add((int) pickupId);
             }
 
-            CompleteKeys.Add(16);
-            CompleteKeys.Add(17);
-            CompleteKeys.Add(18);
-            CompleteKeys.Add(19);
+            CompleteKeys.Add((int) PickupID.Up);
+            CompleteKeys.Add((int) PickupID.Down);
+            CompleteKeys.Add((int) PickupID.Left);
+            CompleteKeys.Add((int) PickupID.Right);
             
             GameConstants.ShuffleList(CompleteKeys);
             

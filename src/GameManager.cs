@@ -38,8 +38,8 @@ public class GameManager : FSGSingleton<GameManager>
     {
         // Four pickups per player: 3 players give ids 0 to 11. PickupItems3DTextures needs at
         // least playerCount * 4 entries.
-        var totalReals = (playerCount * 4);
-        for (var i = 0; i < totalReals; i++)
+        var pickupCount = playerCount * 4;
+        for (var i = 0; i < pickupCount; i++)
         {
             // create pickup items
             var pickupItem = Instantiate(PickupItemPrefab);

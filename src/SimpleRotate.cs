@@ -58,12 +58,12 @@ public class SimpleRotate : MonoBehaviour
       if (AnimationType == AnimType.PingPong)
       {
         _elapsedTimeAnimating += Time.deltaTime;
-        float t = _direction
+        float yAngle = _direction
           ? Mathf.Lerp(MinYAngle, MaxYAngle, _elapsedTimeAnimating / TimeToAnimate)
           : Mathf.Lerp(MaxYAngle, MinYAngle, _elapsedTimeAnimating / TimeToAnimate);
         // This replaces the whole rotation, dropping any X or Z tilt. TimeToAnimate must be above
         // zero. Lerp clamps, so an overshooting step holds the end angle.
-        transform.rotation = Quaternion.Euler(0, t, 0);
+        transform.rotation = Quaternion.Euler(0, yAngle, 0);
         if (_elapsedTimeAnimating > TimeToAnimate)
         {
           _direction = !_direction;
